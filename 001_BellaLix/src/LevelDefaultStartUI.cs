@@ -98,6 +98,7 @@ namespace BellaLix
       _masteryModeButton.highlighted = false;
 
       _modeInfoText.text = _modeInfoCasualText;
+      _playButtonText.text = _playButtonCasualText;
 
       _selectedMode = SinglePlayerGameplay.GameMode.Casual;
     }
@@ -116,6 +117,7 @@ namespace BellaLix
       _casualModeButton.highlighted = false;
 
       _modeInfoText.text = _modeInfoMasteryText;
+      _playButtonText.text = _playButtonMasteryText;
 
       _selectedMode = SinglePlayerGameplay.GameMode.Mastery;
     }

@@ -1,6 +1,6 @@
 using System;
 using TMPro;
-using BellaLix.Meters;
+using Meters;
 using UnityEngine;
 using UnityEngine.UI;
 using RSG;
@@ -9,8 +9,6 @@ using AdvancedInspector;
 using InBetween;
 using UserInterface;
 using MaterialUI;
-using ParticleSystemUtility;
-using Effect.Particle;
 using ConfigSystem;
 using AnalyticsSystem;
 

@@ -5,13 +5,10 @@ using AnalyticsSystem;
 using ColorSystem;
 using ConductorSystem;
 using ConfigSystem;
-using DebugSystem;
 using UnityEngine;
-using LogType = DebugSystem.LogType;
 using Object = UnityEngine.Object;
 using StaminaSystem;
 using TemporalSystem;
-using UnityEngine.Assertions;
 using ViewportSystem;
 using RSG;
 using DG.Tweening;
@@ -44,8 +41,7 @@ namespace BellaLix
         public Level current
         {
             get { return _current; }
-            // Setting this raises OnCurrentLevelChanged; StartLevel writes _current directly, so
-            // opening a level does not raise it while closing one does.
+            // Setting this raises OnCurrentLevelChanged, on opening and on closing a level.
             protected set
             {
                 _current = value;
@@ -181,8 +177,8 @@ namespace BellaLix
                 // held.
                 HideCurrentLevelEndUI();
 
-                // spawn level end UI
-                var levelEndUIBlock = UIBlock.SpawnAndShow<UIBlock>("Level/UI/LevelEnd", UIBlock.State.Shown, false, false);
+                // spawn level end UI, the tutorial variant for tutorial planets
+                var levelEndUIBlock = UIBlock.SpawnAndShow<UIBlock>(current.planetResource.tutorial ? "Level/UI/LevelTutorialEnd" : "Level/UI/LevelEnd", UIBlock.State.Shown, false, false);
                 var levelEndUI = levelEndUIBlock.GetComponent<LevelEndUI>();
                 levelEndUI.Initialize(current.planetResource, _gameplay);
                 levelEndUI.AnimateStats();
@@ -286,10 +282,10 @@ namespace BellaLix
 
             return HideCurrentLevelStartUI().Then(() =>
             {
-                // This inner chain is not returned, so failures in the loading or preflight steps
-                // do not reach the Catch below.
-                HideCurrentLevelEndUI().Then(() => {
-                    return LoadingManager.instance.Show(fadeDuration: 0f).Then(() =>
+                // The inner chain is returned, so failures in the loading or preflight steps reach
+                // the Catch below.
+                return HideCurrentLevelEndUI().Then(() => {
+                    return LoadingManager.instance.Show(afterDelay: 0f).Then(() =>
                     {
                         PreflightManager.instance.Show(planetResource, gameMode);
                         return LoadingManager.instance.Hide();
@@ -357,7 +353,8 @@ namespace BellaLix
         public LevelStartUI ShowLevelStartUI(PathPlanetResource planetResource)
         {
             var prefabName = planetResource.tutorial ? "Level/UI/LevelTutorialStart" : "Level/UI/LevelDefaultStart";
-            // The new block replaces _currentLevelStartUIBlock without hiding an older one.
+            // An open start panel is hidden first, as the end screen is.
+            HideCurrentLevelStartUI();
             var levelStartUIBlock = UIBlock.SpawnAndShow<UIBlock>(prefabName, UIBlock.State.Shown, false, true);
             var levelStartUI = levelStartUIBlock.GetComponent<LevelStartUI>();
             levelStartUI.Initialize(planetResource);
@@ -387,7 +384,7 @@ namespace BellaLix
             _gameSong.blindnessEnabled = (gameMode == SinglePlayerGameplay.GameMode.Mastery);
 
             // spawn level
-            _current = PoolManager.instance.SpawnAndAttach<Level>("Level/Level", gameObject, sendMessage: true);
+            current = PoolManager.instance.SpawnAndAttach<Level>("Level/Level", gameObject, sendMessage: true);
             // The song must exist first, since the level and then the gameplay are built on it.
             _current.Initialize(level, planetResource, _gameSong);
 

@@ -2,7 +2,6 @@ using AssetSystem;
 using Interfaces;
 using ResourceSystem;
 using RSG;
-using UnityEngine.Assertions;
 
 namespace BellaLix
 {

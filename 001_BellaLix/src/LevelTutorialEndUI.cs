@@ -1,5 +1,5 @@
 using TMPro;
-using BellaLix.Meters;
+using Meters;
 using UnityEngine;
 using UnityEngine.UI;
 using RSG;
@@ -7,8 +7,6 @@ using DG.Tweening;
 using InBetween;
 using UserInterface;
 using MaterialUI;
-using ParticleSystemUtility;
-using Effect.Particle;
 using AnalyticsSystem;
 
 namespace BellaLix

@@ -181,12 +181,11 @@ namespace BellaLix
     protected void UpdateStars()
     {
       _star1Image.color = _star1Image.color.SetA(starProgress);
-      // Stars two to five copy star one's colour and change only the alpha, so their own tint is
-      // replaced by star one's.
-      _star2Image.color = _star1Image.color.SetA(starProgress - 1);
-      _star3Image.color = _star1Image.color.SetA(starProgress - 2);
-      _star4Image.color = _star1Image.color.SetA(starProgress - 3);
-      _star5Image.color = _star1Image.color.SetA(starProgress - 4);
+      // Each star keeps its own colour and changes only the alpha.
+      _star2Image.color = _star2Image.color.SetA(starProgress - 1);
+      _star3Image.color = _star3Image.color.SetA(starProgress - 2);
+      _star4Image.color = _star4Image.color.SetA(starProgress - 3);
+      _star5Image.color = _star5Image.color.SetA(starProgress - 4);
     }
 
     #endregion

@@ -1,7 +1,6 @@
 using UnityEngine;
 using UserInterface_Old;
 using BellaLix;
-using OdysseyPaths;
 
 namespace BellaLix {
 	public class MainMenuUI : Behavior {

@@ -61,12 +61,13 @@ namespace BellaLix {
 			).ToList();
 		}
 		
-		/// <summary>
-		/// Only the solar system list is written out; the id, name and colours from the base class
-		/// are left out of this data.
-		/// </summary>
 		public override SerializedData Serialize () {
+			MapNodeData baseData = base.Serialize() as MapNodeData;
 			return new MapGalaxyData {
+				id = baseData.id,
+				name = baseData.name,
+				color1 = baseData.color1,
+				color2 = baseData.color2,
 				solarSystems = solarSystems.Select(solarSystem =>
 					solarSystem.Serialize() as MapSolarSystemData
 				).ToList()

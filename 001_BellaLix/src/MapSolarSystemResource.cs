@@ -60,11 +60,13 @@ namespace BellaLix {
 			).ToList();
 		}
 		
-		/// <summary>
-		/// Only the planets are written; the base id, name and colours are left out.
-		/// </summary>
 		public override SerializedData Serialize () {
+			MapNodeData baseData = base.Serialize() as MapNodeData;
 			return new MapSolarSystemData {
+				id = baseData.id,
+				name = baseData.name,
+				color1 = baseData.color1,
+				color2 = baseData.color2,
 				planets = planets.Select(planet =>
 					planet.Serialize() as MapPlanetData
 				).ToList()

@@ -3,7 +3,6 @@ using AdvancedInspector;
 using UserInterface;
 using UnityEngine;
 using ResourceSystem;
-using SinglePlayerGameplay;
 
 namespace BellaLix {
 	public class NavigationManager : Singleton<NavigationManager> {

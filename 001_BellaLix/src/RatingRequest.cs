@@ -3,7 +3,6 @@ using ConfigSystem;
 using AnalyticsSystem;
 using AdvancedInspector;
 using UserInterface;
-using UserInterface.Elements;
 using DG.Tweening;
 
 namespace BellaLix

@@ -2,7 +2,6 @@ using System;
 using ConfigSystem;
 using TMPro;
 using UnityEngine;
-using UnityEngine.EventSystems;
 using UnityEngine.UI;
 using UserInterface;
 

@@ -1,0 +1,9 @@
+namespace InputSystem
+{
+    /// <summary>
+    /// Something the player did, raised through InputEventStream.
+    /// </summary>
+    public class InputEvent
+    {
+    }
+}

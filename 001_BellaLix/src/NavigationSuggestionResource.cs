@@ -1,0 +1,61 @@
+using Interfaces;
+using ResourceSystem;
+
+namespace BellaLix
+{
+    /// <summary>
+    /// One suggestion: play a level in a game mode. It is completed once that mode has a best
+    /// score, and locked while its planet is.
+    /// </summary>
+    public class NavigationSuggestionResource : SerializableResource
+    {
+        public NavigationSuggestionResource(NavigationSuggestionData data)
+        {
+            Deserialize(data);
+        }
+
+        public string levelId { get; protected set; }
+        public SinglePlayerGameplay.GameMode gameMode { get; protected set; }
+
+        public PathPlanetNode planet
+        {
+            get { return (PathPlanetNode)OdysseyPathManager.instance.GetNode(levelId); }
+        }
+
+        public bool completed
+        {
+            get
+            {
+                var userData = LevelUserData.Get(levelId);
+                var bestScore = gameMode == SinglePlayerGameplay.GameMode.Mastery ? userData.bestScoreMastery : userData.bestScoreCasual;
+                return bestScore > 0f;
+            }
+        }
+
+        public bool locked
+        {
+            get { return planet.planetResource.GetLocked(); }
+        }
+
+        public override void Deserialize(SerializedData rawData)
+        {
+            var data = (NavigationSuggestionData)rawData;
+            levelId = data.levelId;
+            gameMode = data.gameMode;
+        }
+
+        public override SerializedData Serialize()
+        {
+            return new NavigationSuggestionData { levelId = levelId, gameMode = gameMode };
+        }
+    }
+
+    /// <summary>
+    /// Serialized suggestion; the game mode is written by name.
+    /// </summary>
+    public class NavigationSuggestionData : SerializedData
+    {
+        public string levelId;
+        public SinglePlayerGameplay.GameMode gameMode;
+    }
+}

@@ -1,0 +1,9 @@
+namespace PulseSystem
+{
+    /// <summary>
+    /// One pulse passed to pulsable elements.
+    /// </summary>
+    public class Pulse
+    {
+    }
+}

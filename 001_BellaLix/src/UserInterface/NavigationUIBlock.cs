@@ -1,0 +1,29 @@
+using BellaLix;
+using UnityEngine;
+using UnityEngine.UI;
+
+namespace UserInterface
+{
+    /// <summary>
+    /// The navigation suggestion block: names the suggested planet and mode; clicking it selects
+    /// that planet on the path.
+    /// </summary>
+    public class NavigationUIBlock : UIBlock
+    {
+        [SerializeField] protected Text _label;
+
+        public void OnClicked()
+        {
+            OdysseyPathManager.instance.FocusAndSelectNodeAnimated(NavigationManager.instance.GetCurrentSuggestion().levelId);
+        }
+
+        protected override void Start()
+        {
+            base.Start();
+
+            var suggestion = NavigationManager.instance.GetCurrentSuggestion();
+            var mode = suggestion.gameMode == SinglePlayerGameplay.GameMode.Casual ? "DAY" : "NIGHT";
+            _label.text = string.Format("NEXT: {0} ({1})", suggestion.planet.planetResource.name, mode);
+        }
+    }
+}

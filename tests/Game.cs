@@ -1,0 +1,32 @@
+using System;
+using System.IO;
+using UnityEngine;
+using Xunit;
+
+[assembly: CollectionBehavior(DisableTestParallelization = true)]
+
+namespace BellaLix.Tests
+{
+    /// <summary>
+    /// A fresh scene and saved data for each test: the main scene as the host loads it, or an
+    /// empty one.
+    /// </summary>
+    public static class Game
+    {
+        public static void Empty()
+        {
+            var path = Path.Combine(Path.GetTempPath(), "bellalix-tests", Guid.NewGuid().ToString("N"));
+            Environment.SetEnvironmentVariable("BELLALIX_DATA_PATH", path);
+            Time.timeScale = 1f;
+            AudioListener.pause = false;
+            Player.NewScene();
+        }
+
+        public static void Start()
+        {
+            Empty();
+            Host.MainScene.Load();
+            Player.RunFrames(1);
+        }
+    }
+}
