@@ -37,7 +37,16 @@ namespace UnityEngine
                 return (T)(Object)new Material((Material)(Object)original);
             }
             GameObject source = (GameObject)(Object)original;
-            return (T)(Object)Scene.Build(source.name + "(Clone)", source._prefabTypes ?? source._components.Skip(1).Select(c => c.GetType()).ToList(), null);
+            Dictionary<string, string> outer = Wiring.placements;
+            Wiring.placements = source._placements;
+            try
+            {
+                return (T)(Object)Scene.Build(source.name + "(Clone)", source._prefabTypes ?? source._components.Skip(1).Select(c => c.GetType()).ToList(), null);
+            }
+            finally
+            {
+                Wiring.placements = outer;
+            }
         }
 
         /// <summary>Destroys at once (callers iterate over snapshots).</summary>
@@ -72,6 +81,7 @@ namespace UnityEngine
     {
         internal List<Component> _components = new List<Component>();
         internal List<Type> _prefabTypes;
+        internal Dictionary<string, string> _placements;
         internal bool _activeSelf = true;
 
         public GameObject() : this("New Game Object")

@@ -131,8 +131,16 @@ namespace UnityEngine
             string name = Path.GetFileName(path);
             if (typeof(T) == typeof(GameObject))
             {
-                return File.Exists(file + ".prefab") ? (T)(Object)new GameObject(name, File.ReadAllLines(file + ".prefab")
-                    .Select(l => l.Trim()).Where(l => l.Length > 0).Select(ComponentType).ToList()) : null;
+                if (!File.Exists(file + ".prefab"))
+                {
+                    return null;
+                }
+                // "field in otherField" places a wired child inside another, as the editor nests them.
+                string[] lines = File.ReadAllLines(file + ".prefab").Select(l => l.Trim()).Where(l => l.Length > 0).ToArray();
+                return (T)(Object)new GameObject(name, lines.Where(l => !l.Contains(' ')).Select(ComponentType).ToList())
+                {
+                    _placements = lines.Where(l => l.Contains(" in ")).Select(l => l.Split(" in ")).ToDictionary(w => w[0], w => w[1])
+                };
             }
             if (typeof(T) == typeof(TextAsset))
             {

@@ -18,6 +18,9 @@ namespace UnityEngine
     {
         private static readonly List<Component> _chain = new List<Component>();
 
+        /// <summary>The prefab's nesting being instantiated: field name to the field whose object holds it.</summary>
+        internal static Dictionary<string, string> placements;
+
         public static void Wire(Component component)
         {
             _chain.Add(component);
@@ -68,7 +71,13 @@ namespace UnityEngine
                 return null;
             }
             Component found = owner.GetComponent(type) ?? _chain.LastOrDefault(c => type.IsInstanceOfType(c));
-            return found ?? Scene.Build(name, new List<Type> { type }, owner.transform).GetComponent(type);
+            Transform parent = owner.transform;
+            string holder;
+            if (placements != null && placements.TryGetValue(name, out holder))
+            {
+                parent = parent._children.FirstOrDefault(c => c.gameObject.name == holder) ?? parent;
+            }
+            return found ?? Scene.Build(name, new List<Type> { type }, parent).GetComponent(type);
         }
     }
 }
