@@ -78,7 +78,7 @@ namespace Host
         static void Call(string target, string[] args)
         {
             var component = Live(target, out var name);
-            var method = component.GetType().GetMethods(Flags).First(m => m.Name == name && m.GetParameters().Length >= args.Length
+            var method = component.GetType().GetMethods(Flags).First(m => m.Name == name && !m.IsAssembly && m.GetParameters().Length >= args.Length
                 && m.GetParameters().Skip(args.Length).All(p => p.IsOptional));
             var parameters = method.GetParameters();
             var values = parameters.Select((p, i) => i < args.Length ? Convert(args[i], p.ParameterType) : p.DefaultValue).ToArray();

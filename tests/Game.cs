@@ -1,5 +1,6 @@
 using System;
 using System.IO;
+using System.Reflection;
 using UnityEngine;
 using Xunit;
 
@@ -27,6 +28,12 @@ namespace BellaLix.Tests
             Empty();
             Host.MainScene.Load();
             Player.RunFrames(1);
+        }
+
+        /// <summary>The value of a serialized (protected) field, as the inspector shows it.</summary>
+        public static T Field<T>(object target, string name)
+        {
+            return (T)target.GetType().GetField(name, BindingFlags.Instance | BindingFlags.NonPublic).GetValue(target);
         }
     }
 }

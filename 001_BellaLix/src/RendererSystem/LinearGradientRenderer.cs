@@ -5,7 +5,7 @@ namespace RendererSystem
     /// </summary>
     public class LinearGradientRenderer : Behavior
     {
-        public float alphaScale { get; set; } = 1f;
+        public float alphaScale { get; set; }
 
         public string ScreenText()
         {

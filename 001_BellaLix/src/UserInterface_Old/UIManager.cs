@@ -4,7 +4,7 @@ using UnityEngine;
 namespace UserInterface_Old
 {
     /// <summary>
-    /// The older window UI: windows open on top of each other and CloseUI closes the top one.
+    /// The older window UI: windows open on top of each other and CloseUI closes them all.
     /// </summary>
     public class UIManager : Singleton<UIManager>
     {
@@ -27,8 +27,11 @@ namespace UserInterface_Old
             {
                 return;
             }
-            Destroy(_windows[_windows.Count - 1]);
-            _windows.RemoveAt(_windows.Count - 1);
+            foreach (var window in _windows)
+            {
+                Destroy(window);
+            }
+            _windows.Clear();
 
             var handler = OnUIClosed;
             if (handler != null) handler();

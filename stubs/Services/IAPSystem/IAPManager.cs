@@ -21,6 +21,7 @@ namespace IAPSystem
 
         public void Initialize(List<string> productIds)
         {
+            UnityEngine.Debug.Log("[IAP] Initialized with products " + string.Join(", ", productIds));
             initialized = true;
         }
 
@@ -30,9 +31,9 @@ namespace IAPSystem
         }
 
         /// <summary>
-        /// For a test's own call only: reports the purchase as paid.
+        /// For a test's own call only (internal, seen by the tests alone): reports the purchase as paid.
         /// </summary>
-        public void SimulatePurchaseSucceeded(string productId)
+        internal void SimulatePurchaseSucceeded(string productId)
         {
             OnPurchaseSucceeded?.Invoke(productId);
         }
