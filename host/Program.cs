@@ -78,8 +78,9 @@ namespace Host
         static void Call(string target, string[] args)
         {
             var component = Live(target, out var name);
-            var method = component.GetType().GetMethods(Flags).First(m => m.Name == name && !m.IsAssembly && m.GetParameters().Length >= args.Length
-                && m.GetParameters().Skip(args.Length).All(p => p.IsOptional));
+            var method = component.GetType().GetMethods(Flags).FirstOrDefault(m => m.Name == name && !m.IsAssembly && m.GetParameters().Length >= args.Length
+                && m.GetParameters().Skip(args.Length).All(p => p.IsOptional))
+                ?? throw new MissingMethodException(component.GetType().Name + " has no method " + name + " taking " + args.Length + " argument(s)");
             var parameters = method.GetParameters();
             var values = parameters.Select((p, i) => i < args.Length ? Convert(args[i], p.ParameterType) : p.DefaultValue).ToArray();
             var result = method.Invoke(component, values);
