@@ -40,8 +40,7 @@ namespace BellaLix.Tests
         /// <summary>The screen lines of the map overlay named so.</summary>
         static string Overlay(string name)
         {
-            var block = Player.Screen().Split("CelestialMapNodeOverlay(Clone)").First(b => b.Contains("nameLabel \"" + name + "\""));
-            return block.Substring(0, block.IndexOf('\n', block.IndexOf("unlockedGroup")));
+            return Player.Screen().Split("CelestialMapNodeOverlay(Clone)").First(b => b.Contains("nameLabel \"" + name + "\""));
         }
 
         static MapPlanetData Planet(string id, int starsToUnlock)

@@ -31,7 +31,7 @@ namespace BellaLix.Tests
         }
 
         [Fact]
-        public void NavigationBlockNamesTheSuggestionAndSelectsIt()
+        public void NavigationBlockNamesTheSuggestionAndFolds()
         {
             Game.Start();
             NavigationManager.instance.Show();
@@ -40,8 +40,6 @@ namespace BellaLix.Tests
             NavigationManager.instance.Collapse();
             Player.RunFrames(30);
             Assert.Contains("state Expanded", Flow.Shown("Navigation(Clone)"));
-            Object.FindObjectOfType<NavigationUIBlock>().OnClicked();
-            Assert.Contains("titleText \"Lumen\"", Flow.Shown("LevelTutorialStart"));
 
             Flow.Save("planet.01", 5, 0f, 1f);
             NavigationManager.instance.Show();
@@ -50,6 +48,12 @@ namespace BellaLix.Tests
             NavigationManager.instance.Collapse();
             Player.RunFrames(30);
             Assert.Contains("state Collapsed", Flow.Shown("Navigation(Clone)"));
+            NavigationManager.instance.Expand();
+            Player.RunFrames(30);
+            Assert.Contains("state Expanded", Flow.Shown("Navigation(Clone)"));
+            NavigationManager.instance.Hide();
+            Player.RunFrames(30);
+            Assert.DoesNotContain("Navigation(Clone)", Player.Screen());
         }
 
         [Theory]

@@ -24,7 +24,7 @@ namespace BellaLix
         protected void Update()
         {
             _frames++;
-            _time += Time.deltaTime;
+            _time += Time.unscaledDeltaTime;
         }
     }
 }

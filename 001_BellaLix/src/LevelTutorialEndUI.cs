@@ -1,5 +1,4 @@
 using TMPro;
-using Meters;
 using UnityEngine;
 using UnityEngine.UI;
 using RSG;

@@ -51,7 +51,7 @@ namespace BellaLix
     }
 
     /// <summary>
-    /// Serialized suggestion; the game mode is written by name.
+    /// Serialized suggestion; the game mode is read by name or number.
     /// </summary>
     public class NavigationSuggestionData : SerializedData
     {

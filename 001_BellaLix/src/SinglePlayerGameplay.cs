@@ -1,3 +1,4 @@
+// Stands in for the note-judging gameplay, which would outgrow all its callers.
 using ConductorSystem;
 
 namespace BellaLix

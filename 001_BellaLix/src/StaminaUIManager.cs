@@ -25,8 +25,6 @@ namespace BellaLix
             {
                 _block = UIBlock.SpawnAndShow<BasicUIBlock>("Stamina/StaminaUI", UIBlock.State.Collapsed, false);
             }
-            _block.GetComponent<Text>().text = string.Format(_textFormat, StaminaManager.instance.staminaAvailable, InventoryManager.instance.soundstones);
-
             return _block.Expand().Then(() =>
             {
                 if (collapseAutomatically)
@@ -34,6 +32,17 @@ namespace BellaLix
                     DOVirtual.DelayedCall(_collapseDelay, () => _block.Collapse());
                 }
             });
+        }
+
+        /// <summary>
+        /// The panel follows the stamina and soundstones while it is shown.
+        /// </summary>
+        protected void Update()
+        {
+            if (_block != null)
+            {
+                _block.GetComponent<Text>().text = string.Format(_textFormat, StaminaManager.instance.staminaAvailable, InventoryManager.instance.soundstones);
+            }
         }
 
         protected override void AwakeBehavior()

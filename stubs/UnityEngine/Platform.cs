@@ -12,11 +12,13 @@ namespace UnityEngine
     {
         public static float timeScale = 1f;
         public static float deltaTime { get; private set; }
+        public static float unscaledDeltaTime { get; private set; }
         public static float time { get; private set; }
         public static int frameCount { get; private set; }
 
         internal static void Advance(float seconds)
         {
+            unscaledDeltaTime = seconds;
             deltaTime = seconds * timeScale;
             time += deltaTime;
             frameCount++;

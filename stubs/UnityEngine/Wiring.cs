@@ -24,7 +24,7 @@ namespace UnityEngine
         public static void Wire(Component component)
         {
             _chain.Add(component);
-            foreach (FieldInfo field in Fields(component.GetType()))
+            foreach (FieldInfo field in Fields(component.GetType()).OrderBy(f => placements != null && placements.ContainsValue(f.Name.TrimStart('_')) ? 0 : 1))
             {
                 if (field.GetValue(component) == null)
                 {

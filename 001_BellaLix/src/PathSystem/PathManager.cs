@@ -3,7 +3,6 @@ using BellaLix;
 using ResourceSystem;
 using RSG;
 using UnityEngine;
-using ViewportSystem;
 
 namespace PathSystem
 {
@@ -35,7 +34,6 @@ namespace PathSystem
         {
             LevelManager.instance.CloseCurrentLevel();
             ScreenManager.instance.ChangeScreen(ScreenManager.Screen.Path);
-            ViewportManager.instance.ResetView();
             return _loading;
         }
 

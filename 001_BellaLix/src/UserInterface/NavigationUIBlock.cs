@@ -5,17 +5,11 @@ using UnityEngine.UI;
 namespace UserInterface
 {
     /// <summary>
-    /// The navigation suggestion block: names the suggested planet and mode; clicking it selects
-    /// that planet on the path.
+    /// The navigation suggestion block: names the suggested planet and mode.
     /// </summary>
     public class NavigationUIBlock : UIBlock
     {
         [SerializeField] protected Text _label;
-
-        public void OnClicked()
-        {
-            OdysseyPathManager.instance.FocusAndSelectNodeAnimated(NavigationManager.instance.GetCurrentSuggestion().levelId);
-        }
 
         protected override void Start()
         {

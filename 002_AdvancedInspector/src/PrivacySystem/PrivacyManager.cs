@@ -36,7 +36,7 @@ namespace PrivacySystem
 
         public void HideConsentPrompt()
         {
-            _consentPrompt.HideAndRemove();
+            _consentPrompt?.HideAndRemove();
             _consentPrompt = null;
         }
 
