@@ -66,10 +66,6 @@ namespace UnityEngine
             }
         }
 
-        public static void DontDestroyOnLoad(Object target)
-        {
-        }
-
         public static T FindObjectOfType<T>() where T : Object
         {
             return Scene.objects.Where(o => o.activeInHierarchy).SelectMany(o => o._components).OfType<T>().FirstOrDefault();
@@ -310,29 +306,12 @@ namespace UnityEngine
         }
     }
 
-    /// <summary>Base of what a coroutine can yield.</summary>
-    public class YieldInstruction
-    {
-    }
-
-    /// <summary>Resumes the coroutine after the given scaled time.</summary>
-    public class WaitForSeconds : YieldInstruction
-    {
-        internal float seconds;
-
-        public WaitForSeconds(float seconds)
-        {
-            this.seconds = seconds;
-        }
-    }
-
-    /// <summary>A running coroutine: yield null waits a frame, WaitForSeconds waits its time.</summary>
-    public class Coroutine : YieldInstruction
+    /// <summary>A running coroutine: each yield waits a frame.</summary>
+    public class Coroutine
     {
         internal MonoBehaviour owner;
         internal IEnumerator routine;
         internal int frame;
-        internal float resumeTime;
         internal bool done;
 
         internal void Step()
@@ -346,8 +325,6 @@ namespace UnityEngine
                 Debug.LogException(e);
                 done = true;
             }
-            WaitForSeconds wait = done ? null : routine.Current as WaitForSeconds;
-            resumeTime = wait == null ? 0f : Time.time + wait.seconds;
         }
     }
 

@@ -92,12 +92,6 @@ namespace UnityEngine
 
         public static bool HasKey(string key) { return Values().ContainsKey(key); }
 
-        public static void DeleteKey(string key)
-        {
-            Values().Remove(key);
-            Save();
-        }
-
         public static void DeleteAll()
         {
             Values().Clear();
@@ -116,7 +110,6 @@ namespace UnityEngine
     public static class Debug
     {
         public static void Log(object message) { Console.WriteLine(message); }
-        public static void LogWarning(object message) { Console.WriteLine("Warning: " + message); }
         public static void LogError(object message) { Console.WriteLine("Error: " + message); }
         public static void LogException(Exception exception) { Console.WriteLine("Exception: " + exception); }
     }

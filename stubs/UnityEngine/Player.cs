@@ -42,7 +42,7 @@ namespace UnityEngine
                     {
                         Scene.coroutines.Remove(c);
                     }
-                    else if (c.frame < Time.frameCount && Time.time >= c.resumeTime)
+                    else if (c.frame < Time.frameCount)
                     {
                         c.Step();
                         if (c.done)

@@ -16,7 +16,6 @@ namespace UnityEngine
             this.y = y;
         }
 
-        public static Vector2 zero { get { return new Vector2(0, 0); } }
 
         public static Vector2 operator /(Vector2 a, float d) { return new Vector2(a.x / d, a.y / d); }
         public static implicit operator Vector2(Vector3 v) { return new Vector2(v.x, v.y); }
@@ -78,7 +77,6 @@ namespace UnityEngine
             this.w = w;
         }
 
-        public static Vector4 zero { get { return new Vector4(0, 0, 0, 0); } }
     }
 
     /// <summary>A rotation; Euler angles in degrees applied z, then x, then y, as in Unity.</summary>
@@ -157,19 +155,6 @@ namespace UnityEngine
             float s2 = MathF.Sqrt(1f + f.z - r.x - u.y) * 2f;
             return new Quaternion((f.x + r.z) / s2, (f.y + u.z) / s2, s2 / 4f, (r.y - u.x) / s2);
         }
-
-        public Vector3 eulerAngles
-        {
-            get
-            {
-                float m12 = 2f * (y * z - w * x);
-                float ex = MathF.Asin(Math.Clamp(-m12, -1f, 1f));
-                float ey = MathF.Atan2(2f * (x * z + w * y), 1f - 2f * (x * x + y * y));
-                float ez = MathF.Atan2(2f * (x * y + w * z), 1f - 2f * (x * x + z * z));
-                return new Vector3(Mathf.Repeat(ex * Mathf.Rad2Deg, 360f), Mathf.Repeat(ey * Mathf.Rad2Deg, 360f), Mathf.Repeat(ez * Mathf.Rad2Deg, 360f));
-            }
-        }
-
     }
 
     /// <summary>An RGBA colour with components 0 to 1.</summary>
@@ -194,7 +179,6 @@ namespace UnityEngine
 
         public static Color white { get { return new Color(1, 1, 1, 1); } }
         public static Color black { get { return new Color(0, 0, 0, 1); } }
-        public static Color clear { get { return new Color(0, 0, 0, 0); } }
 
         public static Color Lerp(Color a, Color b, float t)
         {
@@ -268,9 +252,7 @@ namespace UnityEngine
     /// <summary>Float math as Unity names it.</summary>
     public static class Mathf
     {
-        public const float PI = MathF.PI;
         public const float Deg2Rad = MathF.PI / 180f;
-        public const float Rad2Deg = 180f / MathF.PI;
 
         public static float Clamp01(float v) { return v < 0f ? 0f : v > 1f ? 1f : v; }
         public static float Clamp(float v, float min, float max) { return v < min ? min : v > max ? max : v; }
@@ -278,16 +260,8 @@ namespace UnityEngine
         public static float Lerp(float a, float b, float t) { return a + (b - a) * Clamp01(t); }
         public static float Max(float a, float b) { return a > b ? a : b; }
         public static int Max(int a, int b) { return a > b ? a : b; }
-        public static float Min(float a, float b) { return a < b ? a : b; }
-        public static int Min(int a, int b) { return a < b ? a : b; }
         public static float Pow(float f, float p) { return MathF.Pow(f, p); }
-        public static float Abs(float f) { return MathF.Abs(f); }
-        public static int Abs(int i) { return Math.Abs(i); }
-        public static bool Approximately(float a, float b) { return MathF.Abs(b - a) < MathF.Max(1e-6f * MathF.Max(MathF.Abs(a), MathF.Abs(b)), 1e-45f * 8f); }
-        public static float Floor(float f) { return MathF.Floor(f); }
         public static int RoundToInt(float f) { return (int)MathF.Round(f); }
-        public static float Sin(float f) { return MathF.Sin(f); }
         public static float Tan(float f) { return MathF.Tan(f); }
-        public static float Repeat(float t, float length) { return Clamp(t - MathF.Floor(t / length) * length, 0f, length); }
     }
 }

@@ -39,29 +39,10 @@ namespace RSG
         {
         }
 
-        public Promise(Action<Action, Action<Exception>> resolver)
-        {
-            try
-            {
-                resolver(Resolve, Reject);
-            }
-            catch (Exception ex)
-            {
-                Reject(ex);
-            }
-        }
-
         public static IPromise Resolved()
         {
             var promise = new Promise();
             promise.Resolve();
-            return promise;
-        }
-
-        public static IPromise Rejected(Exception ex)
-        {
-            var promise = new Promise();
-            promise.Reject(ex);
             return promise;
         }
 
@@ -211,13 +192,6 @@ namespace RSG
         {
             var promise = new Promise<T>();
             promise.Resolve(value);
-            return promise;
-        }
-
-        public static IPromise<T> Rejected(Exception ex)
-        {
-            var promise = new Promise<T>();
-            promise.Reject(ex);
             return promise;
         }
 
