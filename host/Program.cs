@@ -78,6 +78,10 @@ namespace Host
         static void Call(string target, string[] args)
         {
             var component = Live(target, out var name);
+            if (name.Contains("PurchaseSucceeded"))
+            {
+                throw new InvalidOperationException("only the store reports a paid purchase; the host does not call " + name);
+            }
             var method = component.GetType().GetMethods(Flags).FirstOrDefault(m => m.Name == name && !m.IsAssembly && m.GetParameters().Length >= args.Length
                 && m.GetParameters().Skip(args.Length).All(p => p.IsOptional))
                 ?? throw new MissingMethodException(component.GetType().Name + " has no method " + name + " taking " + args.Length + " argument(s)");

@@ -30,6 +30,23 @@ namespace BellaLix.Tests
             Player.RunFrames(1);
         }
 
+        /// <summary>What the game logs while the action runs.</summary>
+        public static string Logged(Action action)
+        {
+            var console = Console.Out;
+            var log = new StringWriter();
+            Console.SetOut(log);
+            try
+            {
+                action();
+            }
+            finally
+            {
+                Console.SetOut(console);
+            }
+            return log.ToString();
+        }
+
         /// <summary>The value of a serialized (protected) field, as the inspector shows it.</summary>
         public static T Field<T>(object target, string name)
         {

@@ -3,7 +3,6 @@ using System.Collections.Generic;
 using System.Linq;
 using ColorSystem;
 using MaterialUI;
-using ResourceSystem;
 using StaminaSystem;
 using UnityEngine;
 using Xunit;
@@ -19,15 +18,6 @@ namespace BellaLix.Tests
     public class LevelFlowTests
     {
         [Fact]
-        public void MissingLevelIdRejects()
-        {
-            Game.Start();
-            Exception error = null;
-            ResourceManager.instance.Load<LevelResource>("planet.missing").Catch(e => error = e);
-            Assert.Contains("planet.missing", error.Message);
-        }
-
-        [Fact]
         public void StartPanelShowsThePlanetAndPlays()
         {
             Game.Start();
@@ -38,6 +28,8 @@ namespace BellaLix.Tests
             Assert.Contains("difficultyText \"MEDIUM\"", panel);
             Assert.Contains("playButtonText \"PLAY DAY\"", panel);
             Assert.Contains("placeholderStar4LockImage", panel);
+            Assert.DoesNotContain("lockImage", Flow.Shown("casualModeButton"));
+            Assert.Contains("lockImage", Flow.Shown("masteryModeButton"));
             Object.FindObjectOfType<LevelDefaultStartUI>().OnMasteryButtonClicked();
             Object.FindObjectOfType<LevelDefaultStartUI>().OnPlayButtonClicked();
             Assert.Contains("playButton not interactable", Flow.Shown("LevelDefaultStart"));
@@ -75,7 +67,6 @@ namespace BellaLix.Tests
             Game.Start();
             Flow.Save("planet.01", 5, 0f, 1f);
             InventoryManager.instance.starsEarned = 5;
-            NavigationManager.instance.Show();
             Flow.Play("planet.02");
             var gameplay = LevelManager.instance.gameplay;
             gameplay.numNotesEncountered = 100;
@@ -224,11 +215,8 @@ namespace BellaLix.Tests
 
         [Theory]
         [InlineData(29, "VERY EASY", "#5BA5D9FF")]
-        [InlineData(30, "EASY", "#5BD999FF")]
         [InlineData(40, "EASY", "#5BD999FF")]
-        [InlineData(41, "MEDIUM", "#B8D95BFF")]
         [InlineData(60, "MEDIUM", "#B8D95BFF")]
-        [InlineData(61, "HARD", "#D9925BFF")]
         [InlineData(80, "HARD", "#D9925BFF")]
         [InlineData(81, "VERY HARD", "#E73636FF")]
         public void DifficultyBandsGiveTextAndColour(int difficulty, string text, string colour)

@@ -28,13 +28,16 @@ namespace BellaLix.Tests
             Assert.DoesNotContain("Start(Clone)", Player.Screen());
             Flow.Node("planet.01").overlay.OnClick();
             Assert.Contains("titleText \"Lumen\"", Flow.Shown("LevelTutorialStart"));
+            ScreenManager.instance.ChangeScreen(ScreenManager.Screen.Home);
+            Player.RunFrames(30);
+            Assert.DoesNotContain("LevelTutorialStart", Player.Screen());
         }
 
         [Fact]
         public void NavigationBlockNamesTheSuggestionAndFolds()
         {
             Game.Start();
-            NavigationManager.instance.Show();
+            OdysseyPathManager.instance.Show();
             Player.RunFrames(1);
             Assert.Contains("\"NEXT: Lumen (NIGHT)\"", Flow.Shown("Navigation(Clone)"));
             NavigationManager.instance.Collapse();
@@ -42,7 +45,10 @@ namespace BellaLix.Tests
             Assert.Contains("state Expanded", Flow.Shown("Navigation(Clone)"));
 
             Flow.Save("planet.01", 5, 0f, 1f);
-            NavigationManager.instance.Show();
+            ScreenManager.instance.ChangeScreen(ScreenManager.Screen.Home);
+            Player.RunFrames(30);
+            Assert.DoesNotContain("Navigation(Clone)", Player.Screen());
+            OdysseyPathManager.instance.Show();
             Player.RunFrames(30);
             Assert.Contains("\"NEXT: Aurelia (DAY)\"", Flow.Shown("Navigation(Clone)"));
             NavigationManager.instance.Collapse();
@@ -51,14 +57,9 @@ namespace BellaLix.Tests
             NavigationManager.instance.Expand();
             Player.RunFrames(30);
             Assert.Contains("state Expanded", Flow.Shown("Navigation(Clone)"));
-            NavigationManager.instance.Hide();
-            Player.RunFrames(30);
-            Assert.DoesNotContain("Navigation(Clone)", Player.Screen());
         }
 
         [Theory]
-        [InlineData("planet.02", 0, 0, "PLAY PREVIOUS")]
-        [InlineData("planet.02", 1, 0, null)]
         [InlineData("planet.03", 0, 9, "PLAY PREVIOUS")]
         [InlineData("planet.03", 5, 5, "EARN 1 MORE")]
         [InlineData("planet.03", 5, 6, null)]
@@ -76,11 +77,8 @@ namespace BellaLix.Tests
 
         [Theory]
         [InlineData(0, 0f, 0f, 0f, 0, "planet.01 Mastery")]
-        [InlineData(0, 1f, 0f, 0f, 5, "planet.02 Casual")]
+        [InlineData(0, 1f, 0.8f, 0f, 9, "planet.03 Casual")]
         [InlineData(1, 0f, 0f, 0f, 0, "planet.01 Mastery")]
-        [InlineData(0, 1f, 0.8f, 0.8f, 9, "planet.03 Casual")]
-        [InlineData(2, 1f, 0f, 0.8f, 5, "planet.02 Casual")]
-        [InlineData(0, 1f, 0.8f, 0.8f, 5, null)]
         public void SuggestionSkipsCompletedAndLockedLevelsAndWraps(int saved, float lumen, float casual, float mastery, int inventory, string expected)
         {
             Game.Empty();

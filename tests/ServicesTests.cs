@@ -1,6 +1,5 @@
 using System;
 using System.Collections.Generic;
-using System.IO;
 using System.Text.RegularExpressions;
 using AdSystem;
 using IAPSystem;
@@ -18,23 +17,6 @@ namespace BellaLix.Tests
     /// </summary>
     public class ServicesTests
     {
-        /// <summary>What the game logs while the action runs.</summary>
-        static string Logged(Action action)
-        {
-            var console = Console.Out;
-            var log = new StringWriter();
-            Console.SetOut(log);
-            try
-            {
-                action();
-            }
-            finally
-            {
-                Console.SetOut(console);
-            }
-            return log.ToString();
-        }
-
         /// <summary>The ad network reports one of its events.</summary>
         static void AdNetworkReports(string report)
         {
@@ -47,7 +29,7 @@ namespace BellaLix.Tests
             Game.Start();
             Exception failure = null;
             GameAdManager.instance.OnRewardedVideoShowFailed += error => failure = error;
-            var log = Logged(() =>
+            var log = Game.Logged(() =>
             {
                 Object.FindObjectOfType<ConsentUI>().OnAcceptClicked();
                 GameAdManager.instance.ShowRewardedVideo();
@@ -61,7 +43,7 @@ namespace BellaLix.Tests
         {
             Game.Empty();
             PlayerPrefs.SetString("privacy.trackingConsented", "true");
-            var log = Logged(() => new GameObject().AddComponent<GameAdManager>());
+            var log = Game.Logged(() => new GameObject().AddComponent<GameAdManager>());
             Assert.Contains("Set Tracking Consent:  True", log);
         }
 
@@ -93,7 +75,7 @@ namespace BellaLix.Tests
         public void StoreStartsOnceWithTheThreePackWhoseSuccessAloneGivesThreeSoundstones()
         {
             Game.Empty();
-            var log = Logged(() =>
+            var log = Game.Logged(() =>
             {
                 new GameObject().AddComponent<GameIAPManager>();
                 GameIAPManager.instance.PurchaseThreeSoundstones();
@@ -113,7 +95,7 @@ namespace BellaLix.Tests
             Game.Start();
             Assert.Contains("Do you consent to let us use your data", Player.Screen());
             var consent = Object.FindObjectOfType<ConsentUI>();
-            Assert.Contains("Application.OpenURL: https://example.com/privacy", Logged(consent.OnPrivacyPolicyClicked));
+            Assert.Contains("Application.OpenURL: https://example.com/privacy", Game.Logged(consent.OnPrivacyPolicyClicked));
             consent.OnAcceptClicked();
 
             Player.NewScene();

@@ -1,5 +1,3 @@
-using System;
-using System.IO;
 using UnityEngine;
 using UserInterface_Old;
 using Xunit;
@@ -86,12 +84,7 @@ namespace BellaLix.Tests
             menu.ShowSettings();
             Assert.Contains("SettingsUI(Clone)", Player.Screen());
             UIManager.instance.CloseUI();
-            var output = new StringWriter();
-            var console = Console.Out;
-            Console.SetOut(output);
-            menu.ShowFeedback();
-            Console.SetOut(console);
-            Assert.Contains("mailto:", output.ToString());
+            Assert.Contains("mailto:", Game.Logged(menu.ShowFeedback));
             menu.ShowCredits();
             Assert.Contains("CreditsUI(Clone)", Player.Screen());
             Assert.DoesNotContain("MainMenuUI", Player.Screen());
@@ -107,6 +100,7 @@ namespace BellaLix.Tests
             Object.FindObjectOfType<MainMenuUI>().GoHome();
             Player.RunFrames(60);
             Assert.Equal(ScreenManager.Screen.Home, ScreenManager.instance.current);
+            Assert.Null(LevelManager.instance.current);
             Assert.DoesNotContain("MainMenuUI", Player.Screen());
         }
     }

@@ -39,6 +39,7 @@ namespace BellaLix {
 			// hidden behind it; the menu closes straight away without waiting.
 			LoadingManager.instance.Show(0f)
 			.Then(() => {
+				LevelManager.instance.CloseCurrentLevel();
 				ScreenManager.instance.ChangeScreen(ScreenManager.Screen.Home);
 				
 				LoadingManager.instance.Hide();

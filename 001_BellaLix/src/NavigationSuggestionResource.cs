@@ -5,7 +5,7 @@ namespace BellaLix
 {
     /// <summary>
     /// One suggestion: play a level in a game mode. It is completed once that mode has a best
-    /// score, and locked while its planet is.
+    /// score, and locked while its planet or, for Mastery, its night mode is.
     /// </summary>
     public class NavigationSuggestionResource : SerializableResource
     {
@@ -32,9 +32,18 @@ namespace BellaLix
             }
         }
 
+        /// <summary>
+        /// A Mastery suggestion is also locked while the default start panel keeps night locked:
+        /// fewer than 3 stars on a planet that is not a tutorial.
+        /// </summary>
         public bool locked
         {
-            get { return planet.planetResource.GetLocked(); }
+            get
+            {
+                var planetResource = planet.planetResource;
+                return planetResource.GetLocked() || gameMode == SinglePlayerGameplay.GameMode.Mastery
+                    && !planetResource.tutorial && LevelUserData.Get(levelId).starsEarned < 3;
+            }
         }
 
         public override void Deserialize(SerializedData rawData)

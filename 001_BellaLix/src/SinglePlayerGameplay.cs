@@ -5,7 +5,7 @@ namespace BellaLix
 {
     /// <summary>
     /// Stands in for the note-judging gameplay, which would outgrow all its callers: Initialize
-    /// keeps the level, song and mode and clears the run; Welcome starts the conductor and Goodbye
+    /// keeps the mode and clears the run; Welcome starts the conductor and Goodbye
     /// stops it. The score (0 to 1) and note counts are set by whoever plays the run.
     /// </summary>
     public class SinglePlayerGameplay : PooledBehavior
@@ -25,13 +25,8 @@ namespace BellaLix
         public int numNotesMissed;
         public int numExtraHits;
 
-        protected Level _level;
-        protected SinglePlayerGameSong _song;
-
         public void Initialize(Level level, SinglePlayerGameSong song, GameMode gameMode)
         {
-            _level = level;
-            _song = song;
             this.gameMode = gameMode;
             score = 0f;
             numNotesEncountered = numNotesHitPerfect = numNotesHitImperfect = numNotesMissed = numExtraHits = 0;

@@ -21,13 +21,10 @@ namespace UnityEngine
 
         public static bool operator !=(Object x, Object y) { return !(x == y); }
 
-        public static implicit operator bool(Object o) { return !IsNull(o); }
-
         internal static bool IsNull(Object o) { return ReferenceEquals(o, null) || o._destroyed; }
 
         public override bool Equals(object other) { return other is Object ? this == (Object)other : other == null && _destroyed; }
         public override int GetHashCode() { return System.Runtime.CompilerServices.RuntimeHelpers.GetHashCode(this); }
-        public override string ToString() { return name + " (" + GetType().FullName + ")"; }
 
         /// <summary>A prefab or object becomes a new object with the same components; a material is copied.</summary>
         public static T Instantiate<T>(T original) where T : Object
@@ -38,7 +35,9 @@ namespace UnityEngine
             }
             GameObject source = (GameObject)(Object)original;
             Dictionary<string, string> outer = Wiring.placements;
+            List<string> outerInactive = Wiring.inactive;
             Wiring.placements = source._placements;
+            Wiring.inactive = source._inactive;
             try
             {
                 return (T)(Object)Scene.Build(source.name + "(Clone)", source._prefabTypes ?? source._components.Skip(1).Select(c => c.GetType()).ToList(), null);
@@ -46,6 +45,7 @@ namespace UnityEngine
             finally
             {
                 Wiring.placements = outer;
+                Wiring.inactive = outerInactive;
             }
         }
 
@@ -78,6 +78,7 @@ namespace UnityEngine
         internal List<Component> _components = new List<Component>();
         internal List<Type> _prefabTypes;
         internal Dictionary<string, string> _placements;
+        internal List<string> _inactive;
         internal bool _activeSelf = true;
 
         public GameObject() : this("New Game Object")
@@ -137,12 +138,6 @@ namespace UnityEngine
         public Component GetComponent(Type type) { return _components.FirstOrDefault(c => type.IsInstanceOfType(c)); }
         public T[] GetComponents<T>() { return _components.OfType<T>().ToArray(); }
 
-        public T GetComponentInChildren<T>()
-        {
-            T own = activeInHierarchy ? GetComponent<T>() : default(T);
-            return own != null ? own : transform._children.Select(t => t.gameObject.GetComponentInChildren<T>()).FirstOrDefault(f => f != null);
-        }
-
         public T GetComponentInParent<T>()
         {
             T own = GetComponent<T>();
@@ -165,8 +160,6 @@ namespace UnityEngine
         }
 
         public T GetComponent<T>() { return _gameObject.GetComponent<T>(); }
-        public T[] GetComponents<T>() { return _gameObject.GetComponents<T>(); }
-        public T GetComponentInChildren<T>() { return _gameObject.GetComponentInChildren<T>(); }
         public T GetComponentInParent<T>() { return _gameObject.GetComponentInParent<T>(); }
     }
 

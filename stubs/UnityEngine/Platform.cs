@@ -13,14 +13,12 @@ namespace UnityEngine
         public static float timeScale = 1f;
         public static float deltaTime { get; private set; }
         public static float unscaledDeltaTime { get; private set; }
-        public static float time { get; private set; }
         public static int frameCount { get; private set; }
 
         internal static void Advance(float seconds)
         {
             unscaledDeltaTime = seconds;
             deltaTime = seconds * timeScale;
-            time += deltaTime;
             frameCount++;
         }
     }
@@ -28,7 +26,6 @@ namespace UnityEngine
     /// <summary>Keys of the keyboard (those the game uses).</summary>
     public enum KeyCode
     {
-        None,
         Escape
     }
 
@@ -130,11 +127,13 @@ namespace UnityEngine
                 {
                     return null;
                 }
-                // "field in otherField" places a wired child inside another, as the editor nests them.
+                // "field in otherField" places a wired child inside another, as the editor nests them;
+                // "field inactive" leaves a wired child inactive, as the prefab saved it.
                 string[] lines = File.ReadAllLines(file + ".prefab").Select(l => l.Trim()).Where(l => l.Length > 0).ToArray();
                 return (T)(Object)new GameObject(name, lines.Where(l => !l.Contains(' ')).Select(ComponentType).ToList())
                 {
-                    _placements = lines.Where(l => l.Contains(" in ")).Select(l => l.Split(" in ")).ToDictionary(w => w[0], w => w[1])
+                    _placements = lines.Where(l => l.Contains(" in ")).Select(l => l.Split(" in ")).ToDictionary(w => w[0], w => w[1]),
+                    _inactive = lines.Where(l => l.EndsWith(" inactive")).Select(l => l.Split(' ')[0]).ToList()
                 };
             }
             if (typeof(T) == typeof(TextAsset))

@@ -189,15 +189,7 @@ namespace UnityEngine
     /// <summary>Where a TextMesh is anchored.</summary>
     public enum TextAnchor
     {
-        UpperLeft,
-        UpperCenter,
-        UpperRight,
-        MiddleLeft,
-        MiddleCenter,
-        MiddleRight,
-        LowerLeft,
-        LowerCenter,
-        LowerRight
+        MiddleCenter
     }
 
     /// <summary>Legacy 3D text.</summary>

@@ -33,15 +33,7 @@ namespace TMPro
     /// <summary>How TextMesh Pro text is aligned.</summary>
     public enum TextAlignmentOptions
     {
-        TopLeft,
-        Top,
-        TopRight,
-        Left,
-        Center,
-        Right,
-        BottomLeft,
-        Bottom,
-        BottomRight
+        Center
     }
 
     /// <summary>TextMesh Pro text; renderedWidth is measured from the visible text (rich-text tags dropped).</summary>

@@ -21,6 +21,9 @@ namespace UnityEngine
         /// <summary>The prefab's nesting being instantiated: field name to the field whose object holds it.</summary>
         internal static Dictionary<string, string> placements;
 
+        /// <summary>The wired children that the prefab being instantiated saved as inactive.</summary>
+        internal static List<string> inactive;
+
         public static void Wire(Component component)
         {
             _chain.Add(component);
@@ -77,7 +80,13 @@ namespace UnityEngine
             {
                 parent = parent._children.FirstOrDefault(c => c.gameObject.name == holder) ?? parent;
             }
-            return found ?? Scene.Build(name, new List<Type> { type }, parent).GetComponent(type);
+            if (found != null)
+            {
+                return found;
+            }
+            GameObject child = Scene.Build(name, new List<Type> { type }, parent);
+            child.SetActive(inactive == null || !inactive.Contains(name));
+            return child.GetComponent(type);
         }
     }
 }

@@ -5,13 +5,10 @@ namespace AssetSystem
     /// </summary>
     public class Asset
     {
-        public Asset(string id, string text)
+        public Asset(string text)
         {
-            this.id = id;
             this.text = text;
         }
-
-        public string id { get; protected set; }
 
         public string text { get; protected set; }
     }

@@ -21,7 +21,7 @@ namespace AssetSystem
         public Asset Load(string id)
         {
             var textAsset = Load<TextAsset>(id);
-            return textAsset == null ? null : new Asset(id, textAsset.text);
+            return textAsset == null ? null : new Asset(textAsset.text);
         }
 
         public T Load<T>(string id) where T : UnityEngine.Object

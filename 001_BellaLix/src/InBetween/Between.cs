@@ -11,10 +11,6 @@ namespace InBetween
     {
         protected Sequence _sequence;
 
-        /// <summary>
-        /// recyclable was the original's pooling flag for its sequences; every reset here makes a
-        /// fresh sequence, so it changes nothing.
-        /// </summary>
         public Between(bool recyclable = false)
         {
         }

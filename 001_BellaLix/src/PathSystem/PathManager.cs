@@ -111,9 +111,26 @@ namespace PathSystem
             _overlayCanvas.gameObject.SetActive(visible);
         }
 
+        /// <summary>
+        /// The navigation block comes with the path; leaving the path removes it and collapses the
+        /// open start panel.
+        /// </summary>
         protected void OnScreenChanged(ScreenManager.Screen current, ScreenManager.Screen previous)
         {
             UpdateVisibility();
+            if (current == ScreenManager.Screen.Path && previous != ScreenManager.Screen.Path)
+            {
+                NavigationManager.instance.Show();
+            }
+            else if (current != ScreenManager.Screen.Path && previous == ScreenManager.Screen.Path)
+            {
+                NavigationManager.instance.Hide();
+                var startPanel = FindObjectOfType<LevelStartUIBlock>();
+                if (startPanel != null)
+                {
+                    startPanel.Collapse();
+                }
+            }
         }
 
         /// <summary>

@@ -11,9 +11,9 @@ namespace UserInterface
     {
         [SerializeField] protected Text _label;
 
-        protected override void Start()
+        protected override void AwakeBehavior()
         {
-            base.Start();
+            base.AwakeBehavior();
 
             var suggestion = NavigationManager.instance.GetCurrentSuggestion();
             var mode = suggestion.gameMode == SinglePlayerGameplay.GameMode.Casual ? "DAY" : "NIGHT";

@@ -21,8 +21,6 @@ namespace RSG
     public interface IPromise<T>
     {
         IPromise Then(Action<T> onResolved);
-        IPromise Then(Func<T, IPromise> onResolved);
-        IPromise<T> Catch(Action<Exception> onRejected);
     }
 
     /// <summary>
@@ -209,18 +207,6 @@ namespace RSG
         public IPromise Then(Action<T> onResolved)
         {
             return _settled.Then(() => onResolved(_value));
-        }
-
-        public IPromise Then(Func<T, IPromise> onResolved)
-        {
-            return _settled.Then(() => onResolved(_value));
-        }
-
-        public IPromise<T> Catch(Action<Exception> onRejected)
-        {
-            var result = new Promise<T>();
-            _settled.Catch(onRejected).Then(() => result.Resolve(_value)).Catch(result.Reject);
-            return result;
         }
     }
 }

@@ -30,8 +30,6 @@ namespace AdSystem
         public event Action<Exception> OnRewardedVideoShowFailed;
         public event Action<bool> OnRewardedVideoAvailabilityChanged;
 
-        protected bool _trackingConsented;
-
         public void Initialize(string appKey)
         {
             Debug.Log("[IronSource] Initialized with app key " + appKey);
@@ -44,7 +42,6 @@ namespace AdSystem
 
         public void UpdateConsent(bool trackingConsented)
         {
-            _trackingConsented = trackingConsented;
         }
 
         public void OnApplicationPaused(bool isPaused)
