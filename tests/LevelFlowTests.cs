@@ -138,7 +138,9 @@ namespace BellaLix.Tests
             LevelManager.instance.PauseLevel();
             Object.FindObjectOfType<LevelPauseUI>().OnMenuPressed();
             Assert.Contains("MainMenuUI", Player.Screen());
-            Object.FindObjectOfType<MainMenuUI>().ShowPath();
+            var menu = Object.FindObjectOfType<MainMenuUI>();
+            menu.ShowPath();
+            Assert.False(Game.Field<UIButton>(menu, "_creditsButton").interactable);
             Player.RunFrames(1);
             Assert.Equal(1f, Time.timeScale);
             Assert.Equal(ScreenManager.Screen.Path, ScreenManager.instance.current);

@@ -215,6 +215,8 @@ namespace BellaLix.Tests
             Assert.NotEqual(original, RenderSettings.skybox.GetColor("_Tint"));
             Object.Destroy(skybox.gameObject);
             Assert.Equal(original, RenderSettings.skybox.GetColor("_Tint"));
+            ColorManager.instance.primaryColor1 = new Color(0f, 0f, 1f, 1f);
+            Assert.Equal(original, RenderSettings.skybox.GetColor("_Tint"));
         }
 
         [Fact]

@@ -32,7 +32,7 @@ namespace BellaLix.Tests
         }
 
         [Fact]
-        public void SceneHelpersShowByLodFaceTheCameraSpinAndSwitchOffOnAndroid()
+        public void SceneHelpersShowByLodFaceTheCameraSpinAndSwitchOffOnlyOnTheirPlatform()
         {
             Game.Empty();
             Camera.main.transform.rotation = Quaternion.Euler(30f, 45f, 0f);
@@ -59,8 +59,8 @@ namespace BellaLix.Tests
             Assert.DoesNotContain("far\n  target\n", screen);
             Assert.True(Vector3.Distance(Camera.main.transform.rotation * Vector3.forward, billboard.transform.rotation * Vector3.forward) < 0.001f);
             Assert.True(Vector3.Distance(Vector3.right, planet.transform.rotation * Vector3.forward) < 0.001f);
-            Assert.False(android.activeSelf);
-            Assert.False(stopped.GetComponent<RotatePlanet>().enabled);
+            Assert.True(android.activeSelf);
+            Assert.True(stopped.GetComponent<RotatePlanet>().enabled);
         }
 
         [Theory]

@@ -45,6 +45,9 @@ namespace BellaLix
         {
             base.OnDestroy();
 
+            Singleton<ColorManager>.instance.OnColorsChanged -= OnColorsChanged;
+            Singleton<TemporalManager>.instance.OnTimeChanged -= OnTimeChanged;
+
             // Restores the shared material's original tint, since UpdateColors edits it in place.
             RenderSettings.skybox.SetColor("_Tint", _originalSkybox.GetColor("_Tint"));
         }

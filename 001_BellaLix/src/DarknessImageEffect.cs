@@ -44,5 +44,12 @@ namespace BellaLix
 
             base.AwakeBehavior();
         }
+
+        protected override void OnDestroy()
+        {
+            base.OnDestroy();
+
+            Object.Destroy(_material);
+        }
     }
 }

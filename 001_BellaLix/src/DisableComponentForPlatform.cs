@@ -27,8 +27,8 @@ public class DisableComponentForPlatform : Behavior
     {
         base.AwakeBehavior();
 
-        // Only the Android flag is checked here; the iOS flag is not read.
-        if (_disableOnAndroid)
+        // Each flag holds only on its own platform.
+        if ((_disableOnAndroid && Application.platform == RuntimePlatform.Android) || (_disableOnIOS && Application.platform == RuntimePlatform.IPhonePlayer))
         {
             _componentToDisable.enabled = false;
         }

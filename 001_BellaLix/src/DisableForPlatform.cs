@@ -17,8 +17,8 @@ public class DisableForPlatform : Behavior
     {
         base.OnEnable();
 
-        // Only the Android flag is read; once inactive, OnEnable will not run again by itself.
-        if (_disableOnAndroid)
+        // Each flag holds only on its own platform; once inactive, OnEnable will not run again by itself.
+        if ((_disableOnAndroid && Application.platform == RuntimePlatform.Android) || (_disableOnIOS && Application.platform == RuntimePlatform.IPhonePlayer))
         {
             gameObject.SetActive(false);
         }

@@ -91,6 +91,13 @@ namespace BellaLix {
 			Singleton<TemporalManager>.instance.OnTimeChanged += OnTimeChanged;
 		}
 
+		protected override void OnDestroy() {
+			base.OnDestroy();
+
+			Singleton<ColorManager>.instance.OnColorsChanged -= OnColorsChanged;
+			Singleton<TemporalManager>.instance.OnTimeChanged -= OnTimeChanged;
+		}
+
 		public override void OnReclaim() {
 			base.OnReclaim();
 

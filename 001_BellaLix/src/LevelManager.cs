@@ -167,9 +167,14 @@ namespace BellaLix
             InventoryManager.instance.starsEarned += levelUserData.starsEarned - levelUserData.previousStarsEarned;
 
             // The end UI comes after _completeLevelDelay seconds; if the level is closed in that
-            // time, current and _gameplay are null when this runs.
+            // time, none is shown.
             DOVirtual.DelayedCall(_completeLevelDelay, () =>
             {
+                if (current == null)
+                {
+                    return;
+                }
+
                 // show UI directly, skip transitions
                 UserInterface.UIManager.instance.Show();
 

@@ -154,7 +154,7 @@ namespace BellaLix
 
     /// <summary>
     /// Shows stars from the previous result and unlocks stars four and five once three or more
-    /// stars are earned; it never locks them again here.
+    /// stars are earned, locking them again below that.
     /// </summary>
     protected virtual LevelUserData InitFromUserInfo()
     {
@@ -165,6 +165,10 @@ namespace BellaLix
       if (userData.starsEarned >= 3)
       {
         masteryLocked = false;
+      }
+      else
+      {
+        masteryLocked = true;
       }
 
       return userData;

@@ -18,6 +18,12 @@ namespace BellaLix {
 			UpdateSandboxButton();
 		}
 		
+		protected override void OnDestroy () {
+			base.OnDestroy();
+			
+			ScreenManager.instance.OnScreenChanged -= OnScreenChanged;
+		}
+		
 		protected void UpdateCreditsButton () {
 			_creditsButton.interactable = (
 				ScreenManager.instance.current == ScreenManager.Screen.Map ||

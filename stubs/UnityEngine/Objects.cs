@@ -60,9 +60,13 @@ namespace UnityEngine
             {
                 Scene.DestroyObject((GameObject)obj);
             }
-            else
+            else if (obj is Component)
             {
                 Scene.DestroyComponent((Component)obj);
+            }
+            else
+            {
+                obj._destroyed = true;
             }
         }
 

@@ -38,9 +38,20 @@ namespace UnityEngine
         public static bool GetKeyDown(KeyCode key) { return _down.Contains(key); }
     }
 
+    /// <summary>Platforms (those the game names).</summary>
+    public enum RuntimePlatform
+    {
+        LinuxPlayer,
+        Android,
+        IPhonePlayer
+    }
+
     /// <summary>The running application.</summary>
     public static class Application
     {
+        /// <summary>This host is a desktop player.</summary>
+        public static RuntimePlatform platform { get { return RuntimePlatform.LinuxPlayer; } }
+
         /// <summary>BELLALIX_DATA_PATH if set, else a folder under the user's local data.</summary>
         public static string persistentDataPath
         {
