@@ -40,30 +40,30 @@ namespace AdvancedInspector
 		{
 			add
 			{
-				AdvancedInspectorForceRefresh advancedInspectorForceRefresh = AdvancedInspectorAttribute.Refresher;
-				AdvancedInspectorForceRefresh advancedInspectorForceRefresh1;
+				AdvancedInspectorForceRefresh current = AdvancedInspectorAttribute.Refresher;
+				AdvancedInspectorForceRefresh expected;
 				do
 				{
-					advancedInspectorForceRefresh1 = advancedInspectorForceRefresh;
+					expected = current;
 					// The swap only lands if Refresher is unchanged since it was read; otherwise
 					// the loop retries with the newer list, so concurrent subscriptions are not
 					// lost.
-					advancedInspectorForceRefresh = Interlocked.CompareExchange<AdvancedInspectorForceRefresh>(ref AdvancedInspectorAttribute.Refresher, (AdvancedInspectorForceRefresh)Delegate.Combine(advancedInspectorForceRefresh1, value), advancedInspectorForceRefresh);
+					current = Interlocked.CompareExchange<AdvancedInspectorForceRefresh>(ref AdvancedInspectorAttribute.Refresher, (AdvancedInspectorForceRefresh)Delegate.Combine(expected, value), current);
 				}
-				while ((object)advancedInspectorForceRefresh != (object)advancedInspectorForceRefresh1);
+				while ((object)current != (object)expected);
 			}
 			remove
 			{
-				AdvancedInspectorForceRefresh advancedInspectorForceRefresh = AdvancedInspectorAttribute.Refresher;
-				AdvancedInspectorForceRefresh advancedInspectorForceRefresh1;
+				AdvancedInspectorForceRefresh current = AdvancedInspectorAttribute.Refresher;
+				AdvancedInspectorForceRefresh expected;
 				do
 				{
-					advancedInspectorForceRefresh1 = advancedInspectorForceRefresh;
+					expected = current;
 					// Same retry loop as add; removing a handler that was never added leaves the
 					// list unchanged.
-					advancedInspectorForceRefresh = Interlocked.CompareExchange<AdvancedInspectorForceRefresh>(ref AdvancedInspectorAttribute.Refresher, (AdvancedInspectorForceRefresh)Delegate.Remove(advancedInspectorForceRefresh1, value), advancedInspectorForceRefresh);
+					current = Interlocked.CompareExchange<AdvancedInspectorForceRefresh>(ref AdvancedInspectorAttribute.Refresher, (AdvancedInspectorForceRefresh)Delegate.Remove(expected, value), current);
 				}
-				while ((object)advancedInspectorForceRefresh != (object)advancedInspectorForceRefresh1);
+				while ((object)current != (object)expected);
 			}
 		}
 
