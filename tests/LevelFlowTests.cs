@@ -13,7 +13,7 @@ namespace BellaLix.Tests
 {
     /// <summary>
     /// A level from its start panel to its end screen: opening, playing, completing, pausing and
-    /// the loading cover, with the star, stamina and difficulty rules and the mended faults.
+    /// the loading cover, with the star, stamina and difficulty rules they rest on.
     /// </summary>
     public class LevelFlowTests
     {
